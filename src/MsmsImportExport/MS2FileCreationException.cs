@@ -1,0 +1,20 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace MsmsImportExport {
+	/// <summary>
+	/// Thrown when an .ms2 file cannot be created; SequestMS2Writer turns it into an
+	/// InvalidOperationException.
+	/// </summary>
+	[Serializable]
+	internal class MS2FileCreationException : Exception {
+		public MS2FileCreationException() { }
+		public MS2FileCreationException(string message) : base(message) { }
+		public MS2FileCreationException(string message, Exception inner) : base(message, inner) { }
+
+		protected MS2FileCreationException(
+			SerializationInfo info, 
+			StreamingContext context) : 
+			base(info, context) { }
+	}
+}
