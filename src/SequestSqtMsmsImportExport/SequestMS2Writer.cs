@@ -105,8 +105,7 @@ namespace SequestSqtMsmsImportExport {
 		}
 
 		private ISequestMs2LineWriter InitializeWriter(string run) {
-			string filename = run + ".ms2";
-			ISequestMs2LineWriter writer = new SequestMs2LineWriter(new StreamWriter(streamCreator.CreateExportStream(filename)));
+			ISequestMs2LineWriter writer = new SequestMs2LineWriter(new StreamWriter(streamCreator.CreateExportStream(run)));
 			// Header lines are written once, when the run's file is first opened, before any
 			// spectrum.
 			writer.WriteLine("H\tCreationDate\tunknown");

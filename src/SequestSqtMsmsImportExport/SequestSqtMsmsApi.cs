@@ -39,10 +39,9 @@ namespace SequestSqtMsmsImportExport {
 
 		public static IEnumerable<PeptideSearchHit> ImportHits() {
 			using (OpenFileDialog openDialog = new OpenFileDialog { Filter = Resources.SqtFileFilter, Multiselect = true, SupportMultiDottedExtensions = true, Title = Resources.ImportSearchResults }) {
-				// Cancel returns null rather than an empty list, and ImportExtensibilityFormatHits
-				// would then fail when it calls Select on it.
+				// Cancel returns an empty list, so the host is handed no hits.
 				if (openDialog.ShowDialog() != DialogResult.OK) {
-					return null;
+					return Enumerable.Empty<PeptideSearchHit>();
 				}
 				// File access errors become InvalidOperationException; a parse error in any file
 				// aborts the whole import.
