@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Windows.Forms;
 using Xunit;
 
 namespace SequestSqtMsmsImportExport.Tests {
@@ -36,6 +37,15 @@ namespace SequestSqtMsmsImportExport.Tests {
 				Hit("sample.100.100.2", 2.5, "PROT2", "", 'K', "PEPMTIDE", 'R', oxidation),
 				Hit("sample.101.101.3", 1.75, "PROT3", "Third", ' ', "ACDK", ' ')
 			}, hits);
+		}
+
+		[Fact]
+		public void CancelingTheOpenFileDialogGivesNoHits() {
+			using (Timer timer = new Timer { Interval = 200 }) {
+				timer.Tick += (sender, e) => { foreach (Form form in Application.OpenForms.Cast<Form>().ToList()) form.Close(); };
+				timer.Start();
+				Assert.Empty(SequestSqtMsmsApi.ImportExtensibilityFormatHits());
+			}
 		}
 
 		[Theory]
