@@ -74,11 +74,11 @@ namespace SequestSqtMsmsImportExport {
 			MassCharge precursorIonMZRatio = new MassCharge(mz, z);
 			// The scan number is written twice as the first and last scan, and the "{1:.##}"
 			// format drops a leading zero, so 0.5 prints as ".5".
-			writer.WriteLine(string.Format(CultureInfo.InvariantCulture, "S\t{0}\t{0}\t{1:.##}", new object[] { scanNumber, mz }));
-			writer.WriteLine(string.Format(CultureInfo.InvariantCulture, "I\tRTime\t{0:.##}", new object[] { sampleRetentionTime.TotalMinutes }));
+			writer.WriteLine(string.Format(CultureInfo.InvariantCulture, "S\t{0}\t{0}\t{1:.##}", scanNumber, mz));
+			writer.WriteLine(string.Format(CultureInfo.InvariantCulture, "I\tRTime\t{0:.##}", sampleRetentionTime.TotalMinutes));
 			// The Z line carries the singly protonated mass, not the m/z; for example m/z 500.5 at
 			// charge 2 gives about 999.99.
-			writer.WriteLine(string.Format(CultureInfo.InvariantCulture, "Z\t{0}\t{1:.##}", new object[] { z, precursorIonMZRatio.SinglyProtonatedMZ().MZ }));
+			writer.WriteLine(string.Format(CultureInfo.InvariantCulture, "Z\t{0}\t{1:.##}", z, precursorIonMZRatio.SinglyProtonatedMZ().MZ));
 			double[] massesArray = msmsTrace.Get<double[]>("masses");
 			double[] intensitiesArray = msmsTrace.Get<double[]>("intensities");
 			var masses = massesArray.GetEnumerator();
@@ -86,7 +86,7 @@ namespace SequestSqtMsmsImportExport {
 			// Stops at the shorter of the two arrays, so a surplus mass or intensity is never
 			// written.
 			while (masses.MoveNext() && intensities.MoveNext()) {
-				writer.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0:.#} {1:.#}", new object[] { masses.Current, intensities.Current }));
+				writer.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0:.#} {1:.#}", masses.Current, intensities.Current));
 			}
 		}
 
