@@ -26,11 +26,9 @@ namespace SequestSqtMsmsImportExport {
 		}
 
 		public IEnumerable<PeptideSearchHit> ReadHits() {
-			PeptideSearchHit hit;
 			string peptideSpectrumMatchHitText = null;
 			double correlation = double.NaN;
 			PeptideInformation peptide = null;
-			ProteinInformation protein = null;
 			// Also reads the first non-header line, so currentLine is positioned on the first
 			// record when the loop starts.
 			IDictionary<char, string> variableModifications = ReadVariableModificationsFromHeader();
@@ -54,11 +52,10 @@ namespace SequestSqtMsmsImportExport {
 						if (peptide == null) {
 							throw new InvalidOperationException(Resources.LocusLineEncounteredBeforeMatchLine);
 						}
-						protein = ParseLocusLine(currentLine);
+						ProteinInformation protein = ParseLocusLine(currentLine);
 						// Every locus line yields its own hit with the latest match, so a peptide
 						// mapped to three proteins gives three hits.
-						hit = new TitledPeptideSearchHit(protein, peptide, peptideSpectrumMatchHitText, correlation);
-						yield return hit;
+						yield return new TitledPeptideSearchHit(protein, peptide, peptideSpectrumMatchHitText, correlation);
 						break;
 					default:
 						throw new InvalidOperationException(string.Format(CultureInfo.CurrentCulture, Resources.UnrecognizedLineType, currentLine[0]));
