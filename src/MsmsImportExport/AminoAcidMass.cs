@@ -51,7 +51,7 @@ namespace MsmsImportExport {
 			double mass = 18.010565;
 			// Characters at or below a space are ignored, so padded sequences still parse; any
 			// other non-letter throws.
-			foreach (var residue in sequence.ToCharArray().Where(c=>c > ' ')) {
+			foreach (var residue in sequence.Where(c=>c > ' ')) {
 				mass += ResidueMass(residue);
 			}
 			return mass;

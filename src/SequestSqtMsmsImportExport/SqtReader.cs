@@ -197,10 +197,10 @@ namespace SequestSqtMsmsImportExport {
 
 		private static char ParseAdjoiningAminoAcid(string adjoiningAminoAcid) {
 			// A "-" or empty flank, meaning a protein terminus, becomes a space.
-			char unmodifiedCharacterBeforePeptideSequence = ' ';
+			char adjoiningResidue = ' ';
 			if (adjoiningAminoAcid.Length > 0 && adjoiningAminoAcid != "-")
-				unmodifiedCharacterBeforePeptideSequence = adjoiningAminoAcid.ToCharArray()[0];
-			return unmodifiedCharacterBeforePeptideSequence;
+				adjoiningResidue = adjoiningAminoAcid[0];
+			return adjoiningResidue;
 		}
 
 		private bool ReadNextLine() {
